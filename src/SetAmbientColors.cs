@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class SetAmbientColors : MonoBehaviour
+{
+	/// <summary>
+	/// Runs every frame and currently changes nothing.
+	/// </summary>
+	void Update ()
+    {
+    }
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class TournamentStartContinueUI : MonoBehaviour 
+{
+
+	public TournamentStartContinueUI ()
+	 {}
+	
+	void Start ()
+	 {
+
+	}
+	
+	void Update ()
+	 {
+
+	}
+}
