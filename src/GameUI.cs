@@ -424,14 +424,14 @@ public class GameUI : MonoBehaviour
 
   private bool IsHealthBarPlaying()
   {
-    // Compares clip length in seconds with normalizedTime, which counts loops rather than seconds.
-    return _healthBarAnimation.GetCurrentAnimatorStateInfo(0).length >
+    // normalizedTime counts loops, so the state is still playing while it is under 1.
+    return 1f >
      _healthBarAnimation.GetCurrentAnimatorStateInfo(0).normalizedTime;
   }
 
   private bool IsArmorBarPlaying()
   {
-    return _armorBarAnimation.GetCurrentAnimatorStateInfo(0).length >
+    return 1f >
      _armorBarAnimation.GetCurrentAnimatorStateInfo(0).normalizedTime;
   }
 

@@ -33,6 +33,7 @@ public class GameUIManager : MonoBehaviour
     _missionCompleteUI.gameObject.SetActive(false);
     _youDiedUI.gameObject.SetActive(false);
     _matchOverUI.gameObject.SetActive(false);
+    _uiGameComplete.gameObject.SetActive(false);
     // The policy banner is closed on each switch and reopened only by the paused screen.
     _privacyPolicy.ClosePolicyBannerGUI();
   }

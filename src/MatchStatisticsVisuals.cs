@@ -17,8 +17,6 @@ public class MatchStatisticsVisuals : MonoBehaviour
 
   private void OnEnable()
   {
-    // Deactivates itself as soon as it is enabled; the statistics still fill in afterwards.
-    gameObject.SetActive(false);
     UpdateStatistics();
   }
 

@@ -167,8 +167,8 @@ public class NotificationUI : MonoBehaviour
 		_animator.Play ("FullScreenScore");
 
 		_scoreText.text = text;
-		// Earlier pending Deactivate calls are not cancelled. A new pop-up shown within 2 seconds
-		// of another can be hidden early by the older timer.
+		// An earlier pending Deactivate is cancelled, so the new pop-up stays its full 2 seconds.
+		CancelInvoke ("Deactivate");
 		Invoke ("Deactivate", 2);
 	}
 

@@ -11,8 +11,8 @@ public class RandomRotate90Increments : MonoBehaviour
 
     private void Rotate()
     {
-        // The multiplier is 0 to 4, and 4 equals 0, so no turn has double the odds. The delay of
+        // The multiplier is 0 to 3, one of the four facings with equal odds. The delay of
         // 0.2 seconds lets the spawner's own rotation run first.
-        transform.Rotate(0, 90 * UnityEngine.Random.Range(0, 5), 0);
+        transform.Rotate(0, 90 * UnityEngine.Random.Range(0, 4), 0);
     }
 }

@@ -58,9 +58,8 @@ public class RoadItemSpawner : MonoBehaviour
         {
             if (_randomZPosition)
             {
-                // The min and max transforms give absolute Z values, but they are added as an
-                // offset to pos.z. The clamp below pulls the result back into range.
-                pos.z += UnityEngine.Random.Range(_minZTransform.position.z, _maxZTransform.position.z);
+                // The min and max transforms give absolute Z values, so Z is drawn between them.
+                pos.z = UnityEngine.Random.Range(_minZTransform.position.z, _maxZTransform.position.z);
             }
         }
         else if (_randomZPosition)

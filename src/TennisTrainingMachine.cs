@@ -234,7 +234,7 @@ public class TennisTrainingMachine : MonoBehaviour
 
 		if (GameModel.TennisGameState == TennisGameState.OpponentServe)
 		{
-			TennisBall.Instance.TempMakeInvisible();
+			TennisBall.Instance.TempMakeInvisible(0.5f);
 			TennisBallServeContainer.Instance.Play(TennisBall.Instance.transform.position, transform.eulerAngles);
 		}
 
@@ -316,7 +316,7 @@ public class TennisTrainingMachine : MonoBehaviour
 		_currentTrajectory.transform.eulerAngles = new Vector3(0f, _currentTrajectory.transform.eulerAngles.y, 0f);
 		
 		
-		TennisBall.Instance.OnPlayerHitBall(transform, _currentTrajectory.GetComponent<BallTrajectory>());
+		TennisBall.Instance.OnPlayerHitBall(transform, _currentTrajectory.GetComponent<BallTrajectory>(), 1f);
 		
 		_action = ActionSuccessHitBall;
 		_timerWait = 0f;

@@ -13,16 +13,17 @@ public class TransparentRoadItemTriggerMultiple : TransparentItemTrigger
 			Destroy(this);
 			return;
 		}
-		// The for loop is the body of this if, so only the Player runs it; IsTransparent is never
-		// updated here.
+		// Only the Player swaps the materials and sets IsTransparent.
 		if (other.gameObject.tag == "Player")
-
+		{
+			IsTransparent = true;
 			for (int i = 0; i < _renderers.Length; i++)
 		{
 			if (_renderers[i] != null)
 			{
 				_renderers[i].material = _transparent;
 			}
+		}
 		}
 	}
 
@@ -34,13 +35,15 @@ public class TransparentRoadItemTriggerMultiple : TransparentItemTrigger
 			return;
 		}
 		if (other.gameObject.tag == "Player")
-
+		{
+			IsTransparent = false;
 			for (int i = 0; i < _renderers.Length; i++)
 		{
 			if (_renderers[i] != null)
 			{
 				_renderers[i].material = _normal;
 			}
+		}
 		}
 	}
 }

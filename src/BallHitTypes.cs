@@ -1,0 +1,6 @@
+public enum BallHitTypes
+{
+    Slice,
+    Lob,
+    Volley
+}

@@ -1,0 +1,6 @@
+public enum CharacterCustomizationTypes
+{
+    Shirt,
+    Shorts,
+    Shoes
+}

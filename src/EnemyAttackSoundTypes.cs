@@ -1,0 +1,8 @@
+public enum EnemyAttackSoundTypes
+{
+    SwordsNGrunts,
+    HitWithArms,
+    HitWithArmsNGrunts,
+    MetalClangs,
+    ElectricHit
+}

@@ -1,0 +1,5 @@
+public enum GoldPickupType
+{
+    SmallPhones,
+    LargePhones
+}

@@ -1,0 +1,5 @@
+public enum LanguageTypes
+{
+    EN,
+    RU
+}

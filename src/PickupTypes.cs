@@ -1,0 +1,8 @@
+namespace lib.Core
+{
+    public enum PickupTypes
+    {
+        Gold,
+        Health
+    }
+}

@@ -1,0 +1,6 @@
+public enum QuickMatchType
+{
+    SingleMatch,
+    BestOf3,
+    BestOf5
+}

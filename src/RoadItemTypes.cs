@@ -1,0 +1,8 @@
+public enum RoadItemTypes
+{
+    Car,
+    Dumpster,
+    Barricade,
+    PostBox,
+    Obelisk
+}

@@ -1,0 +1,27 @@
+public enum RoadTypes
+{
+    Empty,
+    Normal,
+    ManyCars,
+    ManyCarsNDumpsters,
+    ManyCarsNBarricades,
+    SpaceManyCars,
+    Forest,
+    Test,
+    Port,
+    CityPark,
+    Industrial,
+    MythicalWheatFieldRoad,
+    MythicalCornFieldRoad,
+    MythicalTownRoad,
+    ManyCarsNPostBoxes,
+    ManyCarsNObelisks,
+    SciFi,
+    PostApoc,
+    PostApoc2,
+    PostApoc3,
+    PostApocObelisks,
+    SciFi2,
+    SciFiCars,
+    PostApocManyObelisks
+}

@@ -1,0 +1,6 @@
+public enum TennisGameMode
+{
+    QuickMatch,
+    Tournament,
+    Training
+}

@@ -1,0 +1,7 @@
+public enum TennisGameState
+{
+    OpponentServe,
+    BallFlyToPlayer,
+    BallFlyToOpponent,
+    RoundOver
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class csBoss : MonoBehaviour
+{
+    public EnemyAttackSoundTypes attackSound;
+}
