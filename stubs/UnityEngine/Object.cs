@@ -161,19 +161,16 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object
         {
-            foreach (GameObject go in Host.sceneObjects.ToArray())
-            {
-                if (go.destroyed || !go.activeInHierarchy)
-                    continue;
-                if (go is T found)
-                    return found;
-                foreach (Component c in go.components)
-                {
-                    if (c is T t && !c.destroyed)
-                        return t;
-                }
-            }
-            return null;
+            return FindObjectsOfType<T>().FirstOrDefault();
+        }
+
+        /// <summary>The active objects' components of the type, in the order they were made.</summary>
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            return Host.sceneObjects.ToArray()
+                .Where(go => !go.destroyed && go.activeInHierarchy)
+                .SelectMany(go => go.components.OfType<T>())
+                .ToArray();
         }
     }
 }
