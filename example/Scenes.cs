@@ -31,9 +31,10 @@ public static class Scenes
     {
         Transform canvas = NewObject("Canvas", null).transform;
         QuickMatchSettingsUI quickMatch = Wired<QuickMatchSettingsUI>("QuickMatchSettings", canvas, "_gameModeArrows", Parts<Transform>("Arrow", 3, canvas).Select(t => t.gameObject).ToArray());
-        Host.Set(quickMatch.gameObject.AddComponent<PointsPerGameUI>(), "_pointsToggles", Parts<Toggle>("PointsToggle", 3, quickMatch.transform));
-        Wired<MainMenuController>("MainMenu", canvas, "_uiQUickMatchSettings", quickMatch,
-            "_uiSettings", Wired<SettingsPanelUI>("Settings", canvas).gameObject,
+        // The points per game are a setting: quick matches play 25, tournaments take the setting.
+        SettingsPanelUI settings = Wired<SettingsPanelUI>("Settings", canvas);
+        Host.Set(settings.gameObject.AddComponent<PointsPerGameUI>(), "_pointsToggles", Parts<Toggle>("PointsToggle", 3, settings.transform));
+        Wired<MainMenuController>("MainMenu", canvas, "_uiQUickMatchSettings", quickMatch, "_uiSettings", settings.gameObject,
             "_uiTournamentStartContinue", Wired<TournamentStartContinueUI>("TournamentStartContinue", canvas).gameObject);
     }
 

@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The points a hit ball flies through; the ball counts as bounced once it has passed
-/// Points[PointOfFirstBounce - 1].
+/// The points a hit ball flies through; Points[PointOfFirstBounce] is where it first comes down.
 /// </summary>
 public class BallTrajectory : MonoBehaviour
 {

@@ -30,9 +30,13 @@ public class ColorPicker : MonoBehaviour
         _type = type;
     }
 
+    /// <summary>
+    /// Moves the slider to the stored value without recolouring: the stored colour (such as the
+    /// main menu's defaults) stays as it is.
+    /// </summary>
     public void ReloadSliderValue()
     {
-        _slider.value = CharacterCustomizationRegistry.GetColorValue(_type);
+        _slider.SetValueWithoutNotify(CharacterCustomizationRegistry.GetColorValue(_type));
     }
 
     public void SetValue(float value)

@@ -15,8 +15,16 @@ public static class TournamentRegistry
 
     private static readonly int[] _opponentNameIndices = new int[4];
 
+    /// <summary>
+    /// Starts a tournament; one in progress is kept (continuing it loads the intro through here too).
+    /// </summary>
     public static void InitTournament()
     {
+        if (TournamentInProgress)
+        {
+            return;
+        }
+
         CurrentStage = 0;
         TournamentInProgress = true;
         TournamentFieldColorsSet = false;

@@ -88,6 +88,7 @@ public class csGameManager : MonoBehaviour
         GameModel.TennisGameState = TennisGameState.OpponentServe;
 
         Transform serveTarget = TennisCourtVisuals.Instance.OpponentNormalServeCenter;
+        GameModel.BallTarget = serveTarget;
 
         if (GameModel.TennisGameMode == TennisGameMode.Training)
         {

@@ -66,7 +66,7 @@ public class csPlayerAttack : MonoBehaviour
 
         BallTrajectory trajectory = _currentTrajectory.GetComponent<BallTrajectory>();
         // The opponents run to where the ball will bounce while it is still on the player's side.
-        GameModel.BallTarget = trajectory.Points[trajectory.PointOfFirstBounce - 1];
+        GameModel.BallTarget = trajectory.Points[trajectory.PointOfFirstBounce];
 
         TennisBall.Instance.transform.position = transform.position;
         TennisBall.Instance.transform.parent = TennisCourtVisuals.Instance.transform;

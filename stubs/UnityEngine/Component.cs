@@ -86,10 +86,5 @@ namespace UnityEngine
         {
             Host.invokes.RemoveAll(i => i.Target == (object)this && i.Method == methodName);
         }
-
-        public void CancelInvoke()
-        {
-            Host.invokes.RemoveAll(i => i.Target == (object)this);
-        }
     }
 }

@@ -19,25 +19,7 @@ namespace UnityEngine
 
 namespace UnityEngine.Events
 {
-    public delegate void UnityAction();
-
     public delegate void UnityAction<T0>(T0 arg0);
-
-    public class UnityEvent
-    {
-        private readonly List<UnityAction> _listeners = new List<UnityAction>();
-
-        public void AddListener(UnityAction call)
-        {
-            _listeners.Add(call);
-        }
-
-        public void Invoke()
-        {
-            foreach (UnityAction call in _listeners.ToArray())
-                call();
-        }
-    }
 
     public class UnityEvent<T0>
     {
@@ -82,7 +64,6 @@ namespace UnityEngine.UI
 
     public class Button : Behaviour
     {
-        public UnityEvent onClick = new UnityEvent();
     }
 
     public class Toggle : Behaviour
@@ -111,6 +92,11 @@ namespace UnityEngine.UI
                 _value = value;
                 onValueChanged.Invoke(value);
             }
+        }
+
+        public void SetValueWithoutNotify(float input)
+        {
+            _value = input;
         }
     }
 
