@@ -143,6 +143,8 @@ public class csGameManager : MonoBehaviour
 
         score.GamesCount++;
         score.ResetPoints();
+        // The score panel was told of the point before the game was counted.
+        FindObjectOfType<TennisScoreUI>().UpdateScore();
         NotificationUI.Instance.DisplayPlayerWonGame(player1won);
 
         int winnerGames = player1won ? score.GamesPlayer1 : score.GamesPlayer2;

@@ -173,17 +173,14 @@ namespace UnityEngine
     {
         private readonly string _name;
 
-        internal AnimatorStateInfo(string name, float normalizedTime)
+        internal AnimatorStateInfo(string name, float normalizedTime, float length)
         {
             _name = name;
             this.normalizedTime = normalizedTime;
+            this.length = length;
         }
 
-        /// <summary>Every state's clip is one second long.</summary>
-        public float length
-        {
-            get { return 1f; }
-        }
+        public float length { get; private set; }
 
         /// <summary>Past 1 once the state has played through.</summary>
         public float normalizedTime { get; private set; }
@@ -198,6 +195,10 @@ namespace UnityEngine
     {
         private string _state = string.Empty;
         private float _normalizedTime;
+
+        /// <summary>The length in seconds of its states' clips, which the controller asset gives.</summary>
+        [SerializeField]
+        private float _clipLength = 1f;
 
         public float speed = 1f;
 
@@ -216,13 +217,13 @@ namespace UnityEngine
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
-            return new AnimatorStateInfo(_state, _normalizedTime);
+            return new AnimatorStateInfo(_state, _normalizedTime, _clipLength);
         }
 
         internal override void EngineUpdate()
         {
             if (enabled)
-                _normalizedTime += Time.deltaTime * speed;
+                _normalizedTime += Time.deltaTime * speed / _clipLength;
         }
     }
 
