@@ -29,6 +29,7 @@ public static class Play
         UnityEngine.Object.Destroy(UnityEngine.Object.FindObjectOfType<csGameManager>().gameObject);
         Host.RunFrame(0.02f);
         GameModel.TennisGameState = TennisGameState.BallFlyToOpponent;
+        GameModel.BallTarget = TennisCourtVisuals.Instance.OpponentNormalServeCenter;
         return TennisBall.Instance;
     }
 
