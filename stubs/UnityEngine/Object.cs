@@ -55,13 +55,6 @@ namespace UnityEngine
                 Host.pendingDestroy.Add(obj);
         }
 
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            GameObject go = original as GameObject;
-            Transform t = go != null ? go.transform : ((Component)(object)original).transform;
-            return (T)(object)Instantiate((Object)original, t.position, t.rotation);
-        }
-
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             return (T)Instantiate((Object)original, position, rotation);
