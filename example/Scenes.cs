@@ -1,12 +1,14 @@
 using System;
 using System.Linq;
 using System.Reflection;
+using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// What the game's scene files and prefabs hold, built in code: the MainMenu, CharacterCustomization
-/// and GameVolleyball scenes, and the ball trajectory prefabs the match loads from Resources.
+/// What the game's scene files and prefabs hold, built in code: the MainMenu, CharacterCustomization,
+/// TournamentIntro and GameVolleyball scenes, the fonts and the ball trajectory prefabs the game loads
+/// from Resources.
 /// </summary>
 public static class Scenes
 {
@@ -19,6 +21,9 @@ public static class Scenes
                 break;
             case "CharacterCustomization":
                 Store();
+                break;
+            case "TournamentIntro":
+                Wired<OutroScene>("Intro", null, "_nextSceneName", "GameVolleyball");
                 break;
             case "GameVolleyball":
                 Match();
@@ -36,6 +41,11 @@ public static class Scenes
         Host.Set(settings.gameObject.AddComponent<PointsPerGameUI>(), "_pointsToggles", Parts<Toggle>("PointsToggle", 3, settings.transform));
         Wired<MainMenuController>("MainMenu", canvas, "_uiQUickMatchSettings", quickMatch, "_uiSettings", settings.gameObject,
             "_uiTournamentStartContinue", Wired<TournamentStartContinueUI>("TournamentStartContinue", canvas).gameObject);
+        foreach (string code in new[] { "EN", "RU" })
+            Host.RegisterAsset("Fonts/" + code + "_FONT", new TextMeshProFont { name = code + "_FONT" });
+        TextMeshProUGUI label = Wired<TextMeshProUGUI>("GoldLabel", canvas);
+        Wire<TMPROLocalization>(label.gameObject, "_textMesh", label, "_langText", "KG");
+        Wire<SetTMProFontOnLocalization>(label.gameObject, "_textMesh", label);
     }
 
     public static void Store()
@@ -45,6 +55,7 @@ public static class Scenes
         Wired<NotificationWindow>("NotificationWindow", canvas);
         CharacterCustomizationButton[] buttons = Enum.GetValues(typeof(CharacterCustomizationTypes)).Cast<CharacterCustomizationTypes>()
             .Select(type => Wired<CharacterCustomizationButton>(type + "Button", canvas, "_type", type,
+                "_colorPicker", Wired<ColorPicker>(type + "Picker", canvas, "_type", type),
                 "_sprites", Enumerable.Range(0, 5).Select(i => new Sprite { name = type + " " + i }).ToArray()))
             .ToArray();
         Wired<CharacterCustomizationController>("Store", canvas, "_customizationButtons", buttons, "characterCustomizationVisuals", player);
@@ -74,7 +85,8 @@ public static class Scenes
         ball.transform.position = new Vector3(0f, 1f, 12f);
         Wire<TennisBall>(ball, "_renderer", ball.AddComponent<MeshRenderer>(), "_rigidbody", ball.AddComponent<Rigidbody>(),
             "_tennisBallShadow", Wired<ShadowTennisBall>("BallShadow", null, "TennisBall", ball.transform));
-        Wired<TargetReticle>("Reticle", null, "_renderers", Parts<SpriteRenderer>("Sprite", 2, null));
+        Wired<TargetReticle>("Reticle", null, "_renderers", Parts<SpriteRenderer>("Sprite", 2, null),
+            "_colorWhite", Color.white, "_colorDarkBlue", new Color(0f, 0.1f, 0.4f));
         Wired<TennisBallServeContainer>("ServeContainer", null);
         ArrowBleep arrow = Wired<ArrowBleep>("ArrowBleep", null);
 

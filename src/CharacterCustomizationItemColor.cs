@@ -19,8 +19,9 @@ public class CharacterCustomizationItemColor : MonoBehaviour {
 
     void OnEnable () {
         // Paired with the unsubscribe in OnDisable, so disabled objects stop receiving colour
-        // changes.
+        // changes; an object enabled again takes the colour it missed.
         CharacterCustomizationRegistry.OnChangeColor += OnColorUpdated;
+        UpdateColor();
 	}
 
     void OnDisable()

@@ -92,10 +92,12 @@ public class csGameManager : MonoBehaviour
 
         if (GameModel.TennisGameMode == TennisGameMode.Training)
         {
+            TennisBall.Instance.transform.position = _trainingMachine.transform.position;
             _trainingMachine.SetActionServeToPlayer(serveTarget);
         }
         else
         {
+            TennisBall.Instance.transform.position = _opponent.transform.position;
             _opponent.SetActionServeToPlayer(serveTarget);
         }
     }

@@ -95,6 +95,8 @@ public class BallTests : GameTest
         Assert.InRange(ball.transform.position.z, -13f, 0f);
         Host.Run(2.1f);
         Assert.Equal(new[] { 0, 1 }, Play.Points());
+        Play.Until(TennisGameState.BallFlyToPlayer);
+        Assert.Equal(Find<TennisOpponentAI>().transform.position, Find<TennisBallServeContainer>().transform.position);
     }
 
     [Theory]

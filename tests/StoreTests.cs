@@ -157,6 +157,8 @@ public class StoreTests : UiTest
         Assert.Equal(cyan, Field<Image>(select, "_iconShortsColor").color);
         Assert.Equal(cyan, Pixel(store.characterCustomizationVisuals, "Shorts 0"));
         Assert.Equal(orange, Pixel(store.characterCustomizationVisuals, "Shirt 0"));
+        StoreButton(Shorts).OnButtonNext();
+        Assert.Equal(cyan, Pixel(store.characterCustomizationVisuals, "Shorts 1"));
     }
 
     [Fact]

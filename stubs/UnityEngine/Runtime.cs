@@ -76,8 +76,9 @@ namespace UnityEngine
             get { return false; }
         }
 
-        /// <summary>The device's language; the host may set it.</summary>
-        public static SystemLanguage systemLanguage = SystemLanguage.English;
+        /// <summary>The device's language, taken from the process's UI culture; the host may set it.</summary>
+        public static SystemLanguage systemLanguage = System.Globalization.CultureInfo.CurrentUICulture.TwoLetterISOLanguageName == "ru"
+            ? SystemLanguage.Russian : SystemLanguage.English;
 
         public static void LoadLevel(string name)
         {
