@@ -11,6 +11,8 @@ public class CharacterCustomizationItemColor : MonoBehaviour {
     [SerializeField]
     private bool _isPlayer = true;
 
+    private Texture2D _texture;
+
     public void SetIsPlayer(bool isPlayer)
     {
         _isPlayer = isPlayer;
@@ -68,12 +70,14 @@ public class CharacterCustomizationItemColor : MonoBehaviour {
             color = GameModel.OpponentInfo.Colors.Colors[_type];
         }
 
-        Texture2D texture = new Texture2D(1, 1, TextureFormat.RGB24, false);
-        texture.SetPixel(0, 0, color);
-        texture.Apply();
+        // One texture per item, made once and repainted on each change.
+        if (_texture == null)
+            _texture = new Texture2D(1, 1, TextureFormat.RGB24, false);
+        _texture.SetPixel(0, 0, color);
+        _texture.Apply();
         // Reading material gives this renderer its own material copy, so other renderers keep
         // their texture.
-        _renderer.material.mainTexture = texture;
+        _renderer.material.mainTexture = _texture;
     }
 
 

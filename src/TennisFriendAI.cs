@@ -184,7 +184,7 @@ public class TennisFriendAI : MonoBehaviour
             {
                 targetIsBall = false;
                 target = GameModel.BallTarget.position;
-                _stargetNameDebug = _zoneCenter.name;
+                _stargetNameDebug = GameModel.BallTarget.name;
             }
 
             // Each partner covers only its own lateral half, decided by which side of the field
@@ -373,15 +373,15 @@ public class TennisFriendAI : MonoBehaviour
             var trajectoryLengthFactor = (currentPosition / courtZLength) * 0.2f + 0.5f + Random.value * 0.3f;
             Debug.Log("trajectoryLengthFactor = " + trajectoryLengthFactor);
 
-            // Once any serve target has been set it stays set, so every later hit also aims at it
-            // rather than using the rally logic. The 1 assigned below comes after the scale would
-            // have been applied, so it has no effect.
+            // Only the serve aims at the serve target, which is then cleared so later hits use the
+            // rally logic. The 1 assigned below comes after the scale would have been applied, so it
+            // has no effect.
             if (_serveTarget != null)
             {
                 _currentTrajectory.transform.LookAt(_serveTarget.position);
-                // The integer Random.Range(-1, 1) returns only -1 or 0 degrees.
-                _currentTrajectory.transform.Rotate(0, Random.Range(-1, 1), 0);
+                _currentTrajectory.transform.Rotate(0, Random.Range(-1f, 1f), 0);
                 trajectoryLengthFactor = 1;
+                _serveTarget = null;
             }
             else
             {

@@ -337,13 +337,15 @@ public class TennisOpponentAI : MonoBehaviour
             var trajectoryLengthFactor = (currentPosition / courtZLength) * 0.2f + 0.5f + Random.value * 0.3f;
             Debug.Log("trajectoryLengthFactor = " + trajectoryLengthFactor);
 
-            // After any serve the serve target stays set, so rallies keep aiming at it.
-            // trajectoryLengthFactor is set to 1 only after the scale step is skipped.
+            // Only the serve aims at the serve target, which is then cleared so rallies use the
+            // difficulty-based aim. trajectoryLengthFactor is set to 1 only after the scale step is
+            // skipped.
             if (_serveTarget != null)
             {
                 _currentTrajectory.transform.LookAt(_serveTarget.position);
-                _currentTrajectory.transform.Rotate(0, Random.Range(-1, 1), 0);
+                _currentTrajectory.transform.Rotate(0, Random.Range(-1f, 1f), 0);
                 trajectoryLengthFactor = 1;
+                _serveTarget = null;
             }
             else
             {

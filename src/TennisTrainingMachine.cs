@@ -214,11 +214,11 @@ public class TennisTrainingMachine : MonoBehaviour
 	
 	private void ActionHitBall()
 	{
-		// At most one hit every 3 seconds; calls inside that window keep ActionHitBall active and
-		// retry each frame.
+		// At most one hit every 3 seconds; inside that window the machine goes back to chasing,
+		// which tries again while the ball is in reach.
 		if (Time.timeSinceLevelLoad - 3f < _lastServeTime)
 		{
-			
+			_action = ActionRunToBall;
 			return;
 		}
 		_lastServeTime = Time.timeSinceLevelLoad;
@@ -262,10 +262,10 @@ public class TennisTrainingMachine : MonoBehaviour
 		if (_serveTarget != null)
 		{
 			_currentTrajectory.transform.LookAt(_serveTarget.position);
-			// Random.Range with int arguments excludes the upper bound, so this turns by -1 or 0
-			// degrees only.
-			_currentTrajectory.transform.Rotate(0, Random.Range(-1, 1), 0);
+			_currentTrajectory.transform.Rotate(0, Random.Range(-1f, 1f), 0);
 			depthFactor = 1f;
+			// Only the serve aims at the serve target; later hits use the rally aim.
+			_serveTarget = null;
 		}
 		else
 		{

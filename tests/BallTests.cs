@@ -208,16 +208,23 @@ public class BallTests : GameTest
     }
 
     [Fact]
-    public void OpponentReturnsABallItReachesOnItsSide()
+    public void OpponentReturnsABallItReachesOnItsSideAimingOnlyItsServeAtTheServeTarget()
     {
         TennisBall ball = Play.QuietCourt();
         Transform opponent = Find<TennisOpponentAI>().transform;
+        GameModel.PlayerWasLastToServe = true;
+        opponent.GetComponent<TennisOpponentAI>().SetActionServeToPlayer(TennisCourtVisuals.Instance.OpponentNormalServeCenter);
+        Play.Until(() => !GameModel.PlayerWasLastToServe);
+        ball.Reset();
+        GameModel.TennisGameState = TennisGameState.BallFlyToOpponent;
+
         ball.transform.position = opponent.position + new Vector3(-0.5f, 1f, 0f);
         GameModel.OnPlayerServeInvoke();
         Host.Run(0.1f);
 
         Assert.Equal(TennisGameState.BallFlyToPlayer, GameModel.TennisGameState);
         Assert.False(GameModel.PlayerWasLastToServe);
+        Assert.True(Field<GameObject>(opponent.GetComponent<TennisOpponentAI>(), "_currentTrajectory").transform.localScale.z < 1f);
         Host.Run(1f);
         Assert.True(ball.transform.position.z < opponent.position.z - 5f);
     }
@@ -263,34 +270,76 @@ public class BallTests : GameTest
     }
 
     [Fact]
-    public void TrainingMachineHitsAtMostOnceInThreeSeconds()
+    public void TrainingMachineHitsAtMostOnceInThreeSecondsAndLetsABallThatFlewOnGo()
     {
-        Play.QuietCourt(TennisGameMode.Training);
-        float[] hits = new float[2];
+        TennisBall ball = Play.QuietCourt(TennisGameMode.Training);
+        GameModel.PlayerWasLastToServe = true;
+        TennisTrainingMachine.Instance.SetActionServeToPlayer(TennisCourtVisuals.Instance.OpponentNormalServeCenter);
+        Play.Until(() => !GameModel.PlayerWasLastToServe);
+        float hit = Time.timeSinceLevelLoad;
+        Vector3 reach = new Vector3(TennisTrainingMachine.Instance.transform.position.x, 0f, TennisCourtVisuals.Instance.CourtTopLeft.position.z);
+
         for (int i = 0; i < 2; i++)
         {
+            ball.Reset();
+            ball.transform.position = reach;
             GameModel.PlayerWasLastToServe = true;
-            TennisTrainingMachine.Instance.SetActionServeToPlayer(TennisCourtVisuals.Instance.OpponentNormalServeCenter);
-            Play.Until(() => !GameModel.PlayerWasLastToServe);
-            hits[i] = Time.timeSinceLevelLoad;
+            GameModel.OnPlayerServeInvoke();
+            Host.Run(0.5f);
+            Assert.True(GameModel.PlayerWasLastToServe);
+            if (i == 0)
+            {
+                Play.Until(() => !GameModel.PlayerWasLastToServe);
+                Assert.True(Time.timeSinceLevelLoad - hit >= 3f);
+                hit = Time.timeSinceLevelLoad;
+            }
         }
-        Assert.True(hits[1] - hits[0] >= 3f);
+        ball.transform.position = reach + new Vector3(0f, 0f, 5f);
+        Host.Run(3f);
+        Assert.True(GameModel.PlayerWasLastToServe);
+        Assert.Equal(reach + new Vector3(0f, 0f, 5f), ball.transform.position);
     }
 
-    [Fact]
-    public void FriendChasesOnlyUpToItsMiddleLine()
+    private static void AddFriend(bool withZone)
     {
         Host.SceneLoaded += scene =>
         {
             CharacterCustomizationVisuals model = Scenes.Character("Friend", false);
             model.transform.position = new Vector3(-2f, 0f, -8f);
             TennisFriendAI friend = Scenes.Wire<TennisFriendAI>(model.gameObject, "Visuals", model, "_zoneCenter", Find<TennisCourtVisuals>().FriendPosA);
+            friend.SetZoneCenter(withZone ? friend._zoneCenter : null);
             Host.Set(Find<csGameManager>(), "_friend", friend, "_friendTargetCube", Scenes.NewObject("FriendTarget", null).transform);
         };
+    }
+
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void FriendChasesOnlyUpToItsMiddleLine(bool withZone)
+    {
+        AddFriend(withZone);
         Play.Match(TennisGameMode.QuickMatch);
         Play.ReturnServe();
         Host.Run(1f);
 
         Assert.Equal(TennisCourtVisuals.Instance.FieldCenter.position.z - 2f, GameModel.Friend.transform.position.z, 3);
+    }
+
+    [Fact]
+    public void FriendAimsOnlyItsServeAtTheServeTarget()
+    {
+        AddFriend(false);
+        TennisBall ball = Play.QuietCourt();
+        TennisFriendAI friend = GameModel.Friend;
+        GameModel.PlayerWasLastToServe = true;
+        friend.SetActionServeToPlayer(TennisCourtVisuals.Instance.OpponentNormalServeCenter);
+        Play.Until(() => !GameModel.PlayerWasLastToServe);
+
+        ball.Reset();
+        ball.transform.position = friend.transform.position + new Vector3(0f, 1f, 0f);
+        GameModel.PlayerWasLastToServe = true;
+        GameModel.OnPlayerServeInvoke();
+        Play.Until(() => !GameModel.PlayerWasLastToServe);
+        Assert.True(Field<GameObject>(friend, "_currentTrajectory").transform.localScale.z < 1f);
     }
 }
