@@ -33,6 +33,14 @@ public static class Play
         return TennisBall.Instance;
     }
 
+    /// <summary>Has the AI serve (its SetActionServeToPlayer) and waits for its hit.</summary>
+    public static void ServeBy(Action<Transform> setActionServeToPlayer)
+    {
+        GameModel.PlayerWasLastToServe = true;
+        setActionServeToPlayer(TennisCourtVisuals.Instance.OpponentNormalServeCenter);
+        Until(() => !GameModel.PlayerWasLastToServe);
+    }
+
     public static void Until(TennisGameState state, float seconds = 10f)
     {
         Until(() => GameModel.TennisGameState == state, seconds);
@@ -211,10 +219,9 @@ public class BallTests : GameTest
     public void OpponentReturnsABallItReachesOnItsSideAimingOnlyItsServeAtTheServeTarget()
     {
         TennisBall ball = Play.QuietCourt();
-        Transform opponent = Find<TennisOpponentAI>().transform;
-        GameModel.PlayerWasLastToServe = true;
-        opponent.GetComponent<TennisOpponentAI>().SetActionServeToPlayer(TennisCourtVisuals.Instance.OpponentNormalServeCenter);
-        Play.Until(() => !GameModel.PlayerWasLastToServe);
+        TennisOpponentAI opponentAI = Find<TennisOpponentAI>();
+        Transform opponent = opponentAI.transform;
+        Play.ServeBy(opponentAI.SetActionServeToPlayer);
         ball.Reset();
         GameModel.TennisGameState = TennisGameState.BallFlyToOpponent;
 
@@ -224,7 +231,7 @@ public class BallTests : GameTest
 
         Assert.Equal(TennisGameState.BallFlyToPlayer, GameModel.TennisGameState);
         Assert.False(GameModel.PlayerWasLastToServe);
-        Assert.True(Field<GameObject>(opponent.GetComponent<TennisOpponentAI>(), "_currentTrajectory").transform.localScale.z < 1f);
+        Assert.True(Field<GameObject>(opponentAI, "_currentTrajectory").transform.localScale.z < 1f);
         Host.Run(1f);
         Assert.True(ball.transform.position.z < opponent.position.z - 5f);
     }
@@ -273,9 +280,7 @@ public class BallTests : GameTest
     public void TrainingMachineHitsAtMostOnceInThreeSecondsAndLetsABallThatFlewOnGo()
     {
         TennisBall ball = Play.QuietCourt(TennisGameMode.Training);
-        GameModel.PlayerWasLastToServe = true;
-        TennisTrainingMachine.Instance.SetActionServeToPlayer(TennisCourtVisuals.Instance.OpponentNormalServeCenter);
-        Play.Until(() => !GameModel.PlayerWasLastToServe);
+        Play.ServeBy(TennisTrainingMachine.Instance.SetActionServeToPlayer);
         float hit = Time.timeSinceLevelLoad;
         Vector3 reach = new Vector3(TennisTrainingMachine.Instance.transform.position.x, 0f, TennisCourtVisuals.Instance.CourtTopLeft.position.z);
 
@@ -331,9 +336,7 @@ public class BallTests : GameTest
         AddFriend(false);
         TennisBall ball = Play.QuietCourt();
         TennisFriendAI friend = GameModel.Friend;
-        GameModel.PlayerWasLastToServe = true;
-        friend.SetActionServeToPlayer(TennisCourtVisuals.Instance.OpponentNormalServeCenter);
-        Play.Until(() => !GameModel.PlayerWasLastToServe);
+        Play.ServeBy(friend.SetActionServeToPlayer);
 
         ball.Reset();
         ball.transform.position = friend.transform.position + new Vector3(0f, 1f, 0f);
