@@ -7,7 +7,7 @@ using static RoadTests;
 using static Scenes;
 using Random = UnityEngine.Random;
 
-// Pickups and creatures (job 15), scene dressing (16), NGUI tweens (18), outros (19). Scripts without
+// Pickups and creatures, scene dressing, NGUI tweens, outros. Scripts without
 // Awake/OnEnable are built outside Host.Load, with the same result.
 public class PiecesTests : GameTest
 {

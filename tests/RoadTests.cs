@@ -8,7 +8,7 @@ using Xunit;
 using static Scenes;
 using Random = UnityEngine.Random;
 
-// Road items, spawners and see-through triggers (job 13); the turret (job 14). Scripts without
+// Road items, spawners and see-through triggers; the turret. Scripts without
 // Awake/OnEnable are built outside Host.Load, with the same result.
 public class RoadTests : GameTest
 {
