@@ -117,9 +117,9 @@ public class RoadItemSpawner : MonoBehaviour
 
         transform.position = pos;
 
-        GameObject t = Instantiate(_items[itemToSpawn], pos, Quaternion.identity);
-        this.gameObject.name = "RoadItems = " + t.gameObject.name;
-        RoadItem roadItem = t.GetComponent<RoadItem>();
+        GameObject item = Instantiate(_items[itemToSpawn], pos, Quaternion.identity);
+        this.gameObject.name = "RoadItems = " + item.name;
+        RoadItem roadItem = item.GetComponent<RoadItem>();
         Transform transparentTrigger = null;
         bool limitRotationNearScreen = false;
         if (roadItem != null)
@@ -143,30 +143,30 @@ public class RoadItemSpawner : MonoBehaviour
                 {
                     if (UnityEngine.Random.value > 0.5f)
                     {
-                        t.transform.Rotate(0, UnityEngine.Random.Range(160, 190), 0);
+                        item.transform.Rotate(0, UnityEngine.Random.Range(160, 190), 0);
                     }
                     else
                     {
-                        t.transform.Rotate(0, UnityEngine.Random.Range(333, 380), 0);
+                        item.transform.Rotate(0, UnityEngine.Random.Range(333, 380), 0);
                     }
                 }
                 else
                 {
                     if (UnityEngine.Random.value > 0.5f)
                     {
-                        t.transform.Rotate(0, UnityEngine.Random.Range(64, 90), 0);
+                        item.transform.Rotate(0, UnityEngine.Random.Range(64, 90), 0);
                     } else
                     {
-                        t.transform.Rotate(0, UnityEngine.Random.Range(250, 270), 0);
+                        item.transform.Rotate(0, UnityEngine.Random.Range(250, 270), 0);
                     }
                 }
             } else
             {
-                t.transform.Rotate(0, UnityEngine.Random.Range(0, 360), 0);
+                item.transform.Rotate(0, UnityEngine.Random.Range(0, 360), 0);
             }
         }
 
-        t.transform.parent = transform;
+        item.transform.parent = transform;
         if (transparentTrigger != null)
         {
             transparentTrigger.parent = transform;
@@ -174,7 +174,7 @@ public class RoadItemSpawner : MonoBehaviour
         if (_isBarricade)
         {
             // For barricades, the next segment reads its fence list from this item.
-            _spawnNextSegments.fencesList = t.GetComponent<FencesList>();    // next segment will spawn from here
+            _spawnNextSegments.fencesList = item.GetComponent<FencesList>();    // next segment will spawn from here
         }
     }
 

@@ -55,7 +55,7 @@ public class SetTennisFieldMaterial : MonoBehaviour
         }
 
         // The outer index always differs from the inner one.
-        _indexOuter = GetNewInt(_indexInner);
+        _indexOuter = GetNewIndex(_indexInner);
         SetColors(_indexInner, _indexOuter);
     }
 
@@ -75,15 +75,15 @@ public class SetTennisFieldMaterial : MonoBehaviour
     /// <summary>
     /// With fewer than two materials this loop never ends.
     /// </summary>
-    int GetNewInt(int NotThisDirection)
+    int GetNewIndex(int notThisIndex)
     {
-        int newInt = Random.Range(0, _materials.Length);
+        int newIndex = Random.Range(0, _materials.Length);
 
-        while (newInt == NotThisDirection)
+        while (newIndex == notThisIndex)
         {
-            newInt = Random.Range(0, _materials.Length);
+            newIndex = Random.Range(0, _materials.Length);
         }
 
-        return newInt;
+        return newIndex;
     }
 }

@@ -33,7 +33,7 @@ public class TennisBall : MonoBehaviour
 
     private bool _playedBounceSound = false;
 
-    public bool BasHasBounced
+    public bool BallHasBounced
     {
         get { return _ballHasBounced; }
     }

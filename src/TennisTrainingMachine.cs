@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Opponent state machine: _action holds the current per-frame behaviour and is swapped by events,
+/// Training machine: _action holds the current per-frame behaviour and is swapped by events,
 /// serve setup and the hit/run cycle.
 /// </summary>
 public class TennisTrainingMachine : MonoBehaviour
@@ -240,12 +240,12 @@ public class TennisTrainingMachine : MonoBehaviour
 
 		
 		
-		Vector3 untouchedVector = transform.position;
+		Vector3 spawnPos = transform.position;
 		// The trajectory prefab is placed at shadow height under the machine rather than at the
 		// machine itself.
-		untouchedVector.y = TennisCourtVisuals.Instance.ShadowPosY.position.y;
+		spawnPos.y = TennisCourtVisuals.Instance.ShadowPosY.position.y;
 		
-		_currentTrajectory = GameFactory.CreateGameObject("Game/TennisBallPoints/" + BallHitTypes.Slice + "Points", untouchedVector);
+		_currentTrajectory = GameFactory.CreateGameObject("Game/TennisBallPoints/" + BallHitTypes.Slice + "Points", spawnPos);
 
 		TennisBall.Instance.transform.position = transform.position;
 		TennisBall.Instance.transform.parent = TennisCourtVisuals.Instance.transform;
@@ -283,31 +283,31 @@ public class TennisTrainingMachine : MonoBehaviour
 			}
 			else
 			{
-				Vector3 tempVector = TennisCourtVisuals.Instance.OpponentNormalServeCenter.position;
+				Vector3 target = TennisCourtVisuals.Instance.OpponentNormalServeCenter.position;
 				
 				// Easier settings let the aim land up to 2 units outside the court edges.
 				float maxOffset = invertedDifficulty * 2f;
-				tempVector.x = Random.Range(TennisCourtVisuals.Instance.CourtTopLeft.position.x - maxOffset, TennisCourtVisuals.Instance.CourtBottomRight.position.x + maxOffset);
+				target.x = Random.Range(TennisCourtVisuals.Instance.CourtTopLeft.position.x - maxOffset, TennisCourtVisuals.Instance.CourtBottomRight.position.x + maxOffset);
 
 				// If the aim lands within 1.4 + difficulty of the player, it is pushed away from
 				// the player's side by 0.5 + 4*difficulty, e.g. 2.5 units at difficulty 0.5.
 				float playerMinDist = 1.4f + _difficulty;
-				if (Vector3.Distance(tempVector, GameModel.Player.transform.position) < playerMinDist)
+				if (Vector3.Distance(target, GameModel.Player.transform.position) < playerMinDist)
 				{
 					Debug.Log("Too close to player!");
 					if (GameModel.Player.transform.position.x < TennisCourtVisuals.Instance.FieldCenter.position.x)
 					{
-						tempVector.x += 0.5f + _difficulty * 4f;
+						target.x += 0.5f + _difficulty * 4f;
 					}
 					else
 					{
-						tempVector.x -= 0.5f + _difficulty * 4f;
+						target.x -= 0.5f + _difficulty * 4f;
 					}
 
 				}
 			
 
-				_currentTrajectory.transform.LookAt(tempVector);
+				_currentTrajectory.transform.LookAt(target);
 			}
 		}
 

@@ -99,7 +99,7 @@ public class BallTests : GameTest
         Assert.Equal((5f - ball.transform.position.y) * 0.3f, shadow.transform.localScale.x, 3);
 
         Play.Until(() => GameModel.Player1Lost);
-        Assert.True(ball.BasHasBounced);
+        Assert.True(ball.BallHasBounced);
         Assert.InRange(ball.transform.position.z, -13f, 0f);
         Host.Run(2.1f);
         Assert.Equal(new[] { 0, 1 }, Play.Points());

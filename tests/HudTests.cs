@@ -191,7 +191,7 @@ public class HudTests : GameTest
         Play.Until(TennisGameState.BallFlyToPlayer);
         Assert.True(Playing(sounds, "_tennisBallHits"));
         Play.Until(() => Playing(sounds, "_tennisBallBounce"), 3f);
-        Assert.False(TennisBall.Instance.BasHasBounced);
+        Assert.False(TennisBall.Instance.BallHasBounced);
     }
 
     [Fact]
