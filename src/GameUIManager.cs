@@ -49,7 +49,7 @@ public class GameUIManager : MonoBehaviour
     DisableUI();
     _matchOverUI.gameObject.SetActive(true);
     // Panel is activated before Init so its children are set on an active object.
-    _matchOverUI.GetComponent<MatchOverUI>().Init(player1won);
+    _matchOverUI.Init(player1won);
   }
 
   public void SetGameUI()

@@ -50,7 +50,6 @@ public class NotificationUI : MonoBehaviour
 
     public void DisplayTieBreakStart ()
     {
-        string notificationText = string.Empty;
         _imageAward.gameObject.SetActive (false);
         // The tie-break banner skips the Training check that the other display methods make.
         // ShowNotification still returns early in Training mode, so nothing appears there.

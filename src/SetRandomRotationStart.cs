@@ -12,6 +12,6 @@ public class SetRandomRotationStart : MonoBehaviour
     private void Rotate()
     {
         // The integer overload gives whole degrees from 0 to 359.
-        transform.Rotate(0f, (float)Random.Range(0, 360), 0f);
+        transform.Rotate(0f, Random.Range(0, 360), 0f);
     }
 }

@@ -12,7 +12,6 @@ public class SoundsGroup : MonoBehaviour
     {
         // Picks the clip first; if every source is busy, nothing plays and the sound is dropped.
         int index = Random.Range(0, _soundClips.Length);
-        bool played = false;
 
         for (int i = 0; i < _audioSource.Length; i++)
         {
@@ -21,7 +20,6 @@ public class SoundsGroup : MonoBehaviour
                 // Uses the first idle source, so up to _audioSource.Length sounds can overlap.
                 _audioSource[i].clip = _soundClips[index];
                 _audioSource[i].Play();
-                played = true;
                 break;
             }
         }

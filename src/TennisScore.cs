@@ -113,9 +113,7 @@ public class TennisScore
     {
         get
         {
-            string score = PointsPlayer1.ToString();
-
-            return score;
+            return PointsPlayer1.ToString();
         }
     }
 
@@ -123,9 +121,7 @@ public class TennisScore
     {
         get
         {
-            string score = PointsPlayer2.ToString();
-
-            return score;
+            return PointsPlayer2.ToString();
         }
     }
 }
