@@ -49,7 +49,7 @@ public class TennisOpponentAI : MonoBehaviour
         public void Init(Transform targetCube, bool isMainOpponent)
         {
             _targetCube = targetCube;
-            // _startPos is recorded here but is not used by the code shown.
+            // _startPos is recorded here but never read.
             _startPos = transform.position;
             _difficulty = GameModel.Difficulty; //range 0-1
             Visuals.Refresh();
